@@ -163,7 +163,7 @@ namespace GridEyePeopleCount
         /// Expands an inArraySizeX by inArraySizeY grid to (2X-1) by (2Y-1); outArray must hold at
         /// least that many values.
         /// </summary>
-        private void bilinearInterpolation(short[] inArray, int inArraySizeX, int inArraySizeY, short[] outArray)
+        internal void bilinearInterpolation(short[] inArray, int inArraySizeX, int inArraySizeY, short[] outArray)
         {            
             int x = 0;
             int y = 0;

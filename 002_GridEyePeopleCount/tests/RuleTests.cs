@@ -1,0 +1,132 @@
+using System.Drawing;
+using GridEyePeopleCount;
+using PeoplePass;
+using Xunit;
+
+namespace GridEye.Tests
+{
+    /// <summary>
+    /// The counter's and tracker's rules, fed directly in 1/256 pixel of the 15 x 15 grid.
+    /// </summary>
+    public class RuleTests
+    {
+        static Line MiddleLine()
+        {
+            return new Line { start = new Point(1920, 3840), end = new Point(1920, 0) };
+        }
+
+        static PeoplePassTopView[] Slots()
+        {
+            PeoplePassTopView[] people = new PeoplePassTopView[16];
+            for (int i = 0; i < 16; i++)
+                people[i] = new PeoplePassTopView();
+            return people;
+        }
+
+        /// <summary>
+        /// Moves the person in slot 0 along y = 1800 to x, then counts.
+        /// </summary>
+        static void Step(GE_People_Counter counter, PeoplePassTopView[] people, int x)
+        {
+            people[0].usOldPos = people[0].usActPos;
+            people[0].usActPos = new Point(x, 1800);
+            counter.countPeople(people);
+        }
+
+        static PeoplePassTopView[] OnePerson()
+        {
+            PeoplePassTopView[] people = Slots();
+            people[0].ucID = 1;
+            people[0].bValidPerson = true;
+            people[0].usActPos = new Point(1700, 1800);
+            return people;
+        }
+
+        [Fact]
+        public void TurningBackBeforeReleaseCountsTheOtherWayAndWalkingOnDoesNot()
+        {
+            GE_People_Counter counter = new GE_People_Counter();
+            counter.bAMG_PUB_PC_SetCountlines(new[] { MiddleLine(), new Line(), new Line() });
+            PeoplePassTopView[] people = OnePerson();
+
+            Step(counter, people, 2000);
+            Assert.Equal(new short[] { 1, 0 }, counter.counterValues);
+            Step(counter, people, 1800);
+            Step(counter, people, 1400);
+            Assert.Equal(new short[] { 1, 1 }, counter.counterValues);
+
+            people = OnePerson();
+            Step(counter, people, 2000);
+            Step(counter, people, 2400);
+            Assert.False(people[0].counted);
+            Step(counter, people, 2600);
+            Assert.Equal(new short[] { 2, 1 }, counter.counterValues);
+        }
+
+        [Fact]
+        public void AZeroLengthLineIsDropped()
+        {
+            GE_People_Counter counter = new GE_People_Counter();
+            Line point = new Line { start = new Point(500, 500), end = new Point(500, 500) };
+
+            Assert.True(counter.bAMG_PUB_PC_SetCountlines(new[] { point, MiddleLine(), new Line() }));
+            Assert.Equal(1, counter.ucNumberOfLines);
+            Assert.Equal(new Point(1920, 3840), counter.countingLines[0].start);
+
+            Assert.False(counter.bAMG_PUB_PC_SetCountlines(new[] { point, new Line(), new Line() }));
+            Assert.Equal(0, counter.ucNumberOfLines);
+        }
+
+        static void Detect(GE_People_Detector detector, params short[] centres)
+        {
+            detector.ucDetectNum = (byte)(centres.Length / 2);
+            detector.astrCenterOfHeat = new coh_t[detector.ucDetectNum];
+            for (int i = 0; i < detector.ucDetectNum; i++)
+                detector.astrCenterOfHeat[i] = new coh_t { ashCOH = new[] { centres[i * 2], centres[i * 2 + 1] } };
+        }
+
+        [Fact]
+        public void AnUnconfirmedTrackLostForOneFrameIsDroppedAConfirmedOneIsHeld()
+        {
+            GE_People_Tracker tracker = new GE_People_Tracker();
+            GE_People_Detector detector = new GE_People_Detector();
+            PeoplePassTopView[] people = Slots();
+
+            Detect(detector, 256, 1800);
+            tracker.trackPeople(detector, people);
+            Detect(detector, 400, 1800);
+            tracker.trackPeople(detector, people);
+            Assert.Equal(1, people[0].ucID);
+            Detect(detector);
+            tracker.trackPeople(detector, people);
+            Assert.Equal(0, people[0].ucID);
+
+            for (short x = 256; x < 1000; x += 128)
+            {
+                Detect(detector, x, 1800);
+                tracker.trackPeople(detector, people);
+            }
+            Assert.True(people[0].bValidPerson);
+            Detect(detector);
+            tracker.trackPeople(detector, people);
+            Assert.NotEqual(0, people[0].ucID);
+        }
+
+        [Fact]
+        public void ANewPersonStartsOnlyAtTheEdge()
+        {
+            GE_People_Tracker tracker = new GE_People_Tracker();
+            GE_People_Detector detector = new GE_People_Detector();
+            PeoplePassTopView[] people = Slots();
+
+            Detect(detector, 1920, 1920);
+            tracker.trackPeople(detector, people);
+            Assert.Equal(0u, tracker.g_ucPeopleInMemory);
+
+            Detect(detector, 1920, 300);
+            tracker.trackPeople(detector, people);
+            Assert.Equal(1u, tracker.g_ucPeopleInMemory);
+            Assert.Equal(new Point(1920, 300), people[0].usActPos);
+        }
+    }
+}

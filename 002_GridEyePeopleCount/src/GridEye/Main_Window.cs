@@ -122,9 +122,13 @@ namespace GridEye
         /// </summary>
         private byte[] readRecordFromSerialPort()
         {
+            // Read waits for data even when asked for none, so it runs only when bytes are there.
             byte[] buffer = new byte[serialPort.BytesToRead];
-            int read = serialPort.Read(buffer, 0, buffer.Length);
-            receivedBytes.AddRange(buffer.Take(read));
+            if (buffer.Length > 0)
+            {
+                int read = serialPort.Read(buffer, 0, buffer.Length);
+                receivedBytes.AddRange(buffer.Take(read));
+            }
 
             int start = 0;
             while (start + 2 < receivedBytes.Count && !(receivedBytes[start] == '*' && receivedBytes[start + 1] == '*' && receivedBytes[start + 2] == '*'))

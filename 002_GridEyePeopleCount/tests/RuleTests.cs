@@ -77,12 +77,16 @@ namespace GridEye.Tests
             Assert.Equal(0, counter.ucNumberOfLines);
         }
 
-        static void Detect(GE_People_Detector detector, params short[] centres)
+        /// <summary>
+        /// One frame in which the detector found the given centres (x, y pairs), then tracking.
+        /// </summary>
+        static void Track(GE_People_Tracker tracker, GE_People_Detector detector, PeoplePassTopView[] people, params short[] centres)
         {
             detector.ucDetectNum = (byte)(centres.Length / 2);
             detector.astrCenterOfHeat = new coh_t[detector.ucDetectNum];
             for (int i = 0; i < detector.ucDetectNum; i++)
                 detector.astrCenterOfHeat[i] = new coh_t { ashCOH = new[] { centres[i * 2], centres[i * 2 + 1] } };
+            tracker.trackPeople(detector, people);
         }
 
         [Fact]
@@ -92,23 +96,16 @@ namespace GridEye.Tests
             GE_People_Detector detector = new GE_People_Detector();
             PeoplePassTopView[] people = Slots();
 
-            Detect(detector, 256, 1800);
-            tracker.trackPeople(detector, people);
-            Detect(detector, 400, 1800);
-            tracker.trackPeople(detector, people);
+            Track(tracker, detector, people, 256, 1800);
+            Track(tracker, detector, people, 400, 1800);
             Assert.Equal(1, people[0].ucID);
-            Detect(detector);
-            tracker.trackPeople(detector, people);
+            Track(tracker, detector, people);
             Assert.Equal(0, people[0].ucID);
 
             for (short x = 256; x < 1000; x += 128)
-            {
-                Detect(detector, x, 1800);
-                tracker.trackPeople(detector, people);
-            }
+                Track(tracker, detector, people, x, 1800);
             Assert.True(people[0].bValidPerson);
-            Detect(detector);
-            tracker.trackPeople(detector, people);
+            Track(tracker, detector, people);
             Assert.NotEqual(0, people[0].ucID);
         }
 
@@ -119,12 +116,10 @@ namespace GridEye.Tests
             GE_People_Detector detector = new GE_People_Detector();
             PeoplePassTopView[] people = Slots();
 
-            Detect(detector, 1920, 1920);
-            tracker.trackPeople(detector, people);
+            Track(tracker, detector, people, 1920, 1920);
             Assert.Equal(0u, tracker.g_ucPeopleInMemory);
 
-            Detect(detector, 1920, 300);
-            tracker.trackPeople(detector, people);
+            Track(tracker, detector, people, 1920, 300);
             Assert.Equal(1u, tracker.g_ucPeopleInMemory);
             Assert.Equal(new Point(1920, 300), people[0].usActPos);
         }

@@ -64,6 +64,31 @@ namespace GridEye.Tests
         }
 
         [Fact]
+        public void APersonReleasedBeyondEveryLineTakesNoSideFromThePersonBefore()
+        {
+            GE_People_Counter counter = new GE_People_Counter();
+            counter.bAMG_PUB_PC_SetCountlines(new[] { new Line { start = new Point(1920, 2800), end = new Point(1920, 800) }, new Line(), new Line() });
+            PeoplePassTopView[] people = Slots();
+            for (int i = 0; i < 2; i++)
+            {
+                people[i].ucID = (byte)(i + 1);
+                people[i].bValidPerson = true;
+                people[i].counted = true;
+            }
+            // left of the line, released on the side it came from
+            people[0].usActPos = new Point(1000, 1800);
+            people[0].direction = direction.enter;
+            // below the line's start, so no line is near
+            people[1].usActPos = new Point(2600, 3400);
+            people[1].direction = direction.exit;
+
+            counter.countPeople(people);
+
+            Assert.False(people[1].counted);
+            Assert.Equal(new short[] { 0, 0 }, counter.counterValues);
+        }
+
+        [Fact]
         public void AZeroLengthLineIsDropped()
         {
             GE_People_Counter counter = new GE_People_Counter();

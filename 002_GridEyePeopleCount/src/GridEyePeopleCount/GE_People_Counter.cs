@@ -60,6 +60,7 @@ namespace GridEyePeopleCount
                 // Reset for each person, so the nearest-line search below never carries over
                 // between people.
                 ulong currentSmallestDistance = ulong.MaxValue;
+                vertexToLineDistanceVectorX = 0;
 
                 if (g_astrPeoplePass[i].ucID != 0 && g_astrPeoplePass[i].bValidPerson) //there is a person
                 {

@@ -148,5 +148,31 @@ namespace GridEye.Tests
             Assert.Equal(1u, tracker.g_ucPeopleInMemory);
             Assert.Equal(new Point(1920, 300), people[0].usActPos);
         }
+
+        [Fact]
+        public void PastID255ANewPersonGetsAFreeIDInBothViews()
+        {
+            GE_People_Tracker tracker = new GE_People_Tracker { g_ucPeopleInMemory = 1 };
+            GE_People_Detector detector = new GE_People_Detector();
+            PeoplePassTopView[] people = Slots();
+            people[0].ucID = 255;
+            people[0].usActPos = people[0].usEstPos = new Point(1920, 1920);
+
+            Track(tracker, detector, people, 1920, 1920, 1920, 300);
+            Assert.Equal(new byte[] { 255, 1 }, new[] { people[0].ucID, people[1].ucID });
+
+            PeoplePassSideView[] side = new PeoplePassSideView[16];
+            for (int i = 0; i < 16; i++)
+                side[i] = new PeoplePassSideView();
+            side[0].ucID = 255;
+            side[0].shActPosX = side[0].shEstPosX = 1920;
+            side[0].shSize = 2816;
+            tracker.g_ucPeopleInMemory = 1;
+            detector.ucDetectNum = 2;
+            detector.astrLineOfHeat = new[] { new loh_t { shLohXPos = 1920, shLohStartCoordTop = 512, shLohStartCoordBottom = 3328 },
+                                              new loh_t { shLohXPos = 256, shLohStartCoordTop = 512, shLohStartCoordBottom = 3328 } };
+            tracker.trackPeople(detector, side);
+            Assert.Equal(new byte[] { 255, 1 }, new[] { side[0].ucID, side[1].ucID });
+        }
     }
 }

@@ -144,8 +144,11 @@ namespace GridEyePeopleCount
                         peopleDetector.astrCenterOfHeat[i].ashCOH[1] > 5 * 256) || !(peopleDetector.astrCenterOfHeat[i].ashCOH[1] < shAMG_PUB_CMN_ConvFtoS((byte)(g_usImgSzY - 5))))
                     {
                         // IDs continue from the highest one in use, so a freed slot never reuses a
-                        // live ID. The ID is cast to byte when stored.
+                        // live ID. The ID is stored as a byte, so past 255 it starts again at 1 and
+                        // skips the IDs still in use.
                         usCntMaxPeople++;
+                        while (usCntMaxPeople > 255 || Array.Exists(astrPeoplePass, p => p.ucID == usCntMaxPeople))
+                            usCntMaxPeople = (ushort)(usCntMaxPeople % 256 + 1);
 
                         for (j = 0; j < 16; j++)
                         {
@@ -987,7 +990,10 @@ namespace GridEyePeopleCount
                         ausMatchedPeople[shortestdist] = (ushort)states.matched;
                     else if ((astrLineOfHeat[i].shLohXPos <= 192 * 4 || astrLineOfHeat[i].shLohXPos >= (ucImgSzX - 3) * 256) && (astrLineOfHeat[i].shLohStartCoordTop < 480 * 4 && astrLineOfHeat[i].shLohStartCoordBottom > 480 * 4))
                     {
+                        // As in the top view: past 255 the IDs start again at 1 and skip those in use.
                         usNextID++;
+                        while (usNextID > 255 || Array.Exists(astrPeoplePass, p => p.ucID == usNextID))
+                            usNextID = (ushort)(usNextID % 256 + 1);
                         for (j = 0; j < ucMaxPossiblePeople; j++)
                         {
                             if (astrPeoplePass[j].ucID == 0)

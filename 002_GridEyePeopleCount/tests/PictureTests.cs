@@ -21,6 +21,15 @@ namespace GridEye.Tests
                 Assert.Equal(Color.Blue.ToArgb(), picture.GetPixel(18, 18).ToArgb());
                 Assert.Equal(Color.Blue.ToArgb(), picture.GetPixel(7 * 37 + 18, 7 * 37 + 18).ToArgb());
             }
+
+            // the automatic range of a frame within one whole degree spans that degree
+            imageData = new GE_Image_Data();
+            imageData.addRecord(Records.Frame((x, y) => x == 2 && y == 3 ? 22.75 : 22.0));
+            using (Bitmap picture = new IR_Image().createIRImage(imageData, InterpolationMethod.Linear, InterpolationLevel.None, true, false, 296, 296))
+            {
+                Assert.Equal(Color.FromArgb(193, 61, 0).ToArgb(), picture.GetPixel(2 * 37 + 18, 3 * 37 + 18).ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), picture.GetPixel(18, 18).ToArgb());
+            }
         }
 
         [Fact]

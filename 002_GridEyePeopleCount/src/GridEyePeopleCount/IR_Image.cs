@@ -79,9 +79,11 @@ namespace GridEyePeopleCount
                         // Integer division truncates to whole degrees, e.g. 7900/256 = 30.
                         maxTemp = imageData.maxValue / 256;
                         minTemp = imageData.minValue / 256;
+                        // Both within one whole degree: the scale spans that degree, so the step
+                        // below is not 0.
+                        if (maxTemp == minTemp)
+                            maxTemp++;
                     }                    
-                    // If max equals min the step is 0 and the division yields infinity or NaN; the
-                    // cast to int then gives a value outside 0..50.
                     int tempDiff = (maxTemp - minTemp);
                     // One step of the 50-step scale, e.g. (32-20)/50 = 0.24 degrees.
                     float percentStepTemp = tempDiff /(100f / 2f);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -70,6 +71,32 @@ namespace GridEye.Tests
 
                     showDebugWindow.PerformClick();
                     Assert.True(debugWindow.Visible);
+                }
+                finally
+                {
+                    debugWindow.Dispose();
+                }
+            }
+        }
+
+        [Fact]
+        public void TheStatisticsPictureOfEachFrameReleasesThePictureBefore()
+        {
+            using (Main_Window window = new Main_Window())
+            {
+                window.Show();
+                ((Button)window.Controls.Find("buttonDebugWindow", true)[0]).PerformClick();
+                Debug_Window debugWindow = Application.OpenForms.OfType<Debug_Window>().Single();
+                try
+                {
+                    ((Button)debugWindow.Controls.Find("buttonShowAvg_StdDev", true)[0]).PerformClick();
+                    PictureBox statistics = (PictureBox)debugWindow.Controls.Find("pictureBoxAvg_StdDev", true)[0];
+                    window.processRecord(Records.Empty(), 0);
+                    Image first = statistics.Image;
+                    window.processRecord(Records.Empty(), 0);
+
+                    Assert.NotSame(first, statistics.Image);
+                    Assert.Throws<ArgumentException>(() => first.Width);
                 }
                 finally
                 {

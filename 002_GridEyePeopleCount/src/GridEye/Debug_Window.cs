@@ -288,7 +288,7 @@ namespace GridEye
             g.Dispose();
             greypen.Dispose();
 
-            pictureBoxAvg_StdDev.Image = bmp;
+            Main_Window.showPicture(pictureBoxAvg_StdDev, bmp);
         }
 
         private void buttonShowAvg_StdDev_Click(object sender, EventArgs e)

@@ -197,7 +197,10 @@ namespace GridEye
             showPicture(pictureBoxPeopleCount, picture);
         }
 
-        private static void showPicture(PictureBox pictureBox, Bitmap picture)
+        /// <summary>
+        /// Shows the picture and disposes the one shown before.
+        /// </summary>
+        internal static void showPicture(PictureBox pictureBox, Bitmap picture)
         {
             Image previous = pictureBox.Image;
             pictureBox.Image = picture;

@@ -269,15 +269,16 @@ namespace GridEye
             }
 
             // write the text
+            Font font = new Font("Tahoma", 12);
             for(int rows = 0; rows < 8; rows++)
             {
                 // write the column
                 for (int columns = 0; columns < 8; columns++)
                 {
                     // average is in the >upper< row
-                    g.DrawString(averagedPixelTemperatureValues[columns + rows * 8].ToString("N2"), new Font("Tahoma", 12), Brushes.Black, 8 + columns * 75, 12 + rows * 75);
+                    g.DrawString(averagedPixelTemperatureValues[columns + rows * 8].ToString("N2"), font, Brushes.Black, 8 + columns * 75, 12 + rows * 75);
                     // stdDeviation is in the >lower< row
-                    g.DrawString(stdDeviationValues[columns + rows * 8].ToString("N2"), new Font("Tahoma", 12), Brushes.Black, 8 + columns * 75, 34 + rows * 75);
+                    g.DrawString(stdDeviationValues[columns + rows * 8].ToString("N2"), font, Brushes.Black, 8 + columns * 75, 34 + rows * 75);
                 }
             }
 
@@ -287,6 +288,7 @@ namespace GridEye
             bmpTemp.Dispose();
             g.Dispose();
             greypen.Dispose();
+            font.Dispose();
 
             Main_Window.showPicture(pictureBoxAvg_StdDev, bmp);
         }

@@ -131,7 +131,7 @@ namespace GridEyePeopleCount
                 // Font size as a fraction of the cell, e.g. 0.18666667*37 = about 6.9 for a
                 // 296-pixel image.
                 float stepSizeY = 0.18666667f * sizeOfElement;
-                
+                Font font = new Font("Tahoma", stepSizeY);
 
                 for (int i = 0; i < 8; i++)
                 {
@@ -141,9 +141,10 @@ namespace GridEyePeopleCount
                         float temp = (float)(imageData.g_ashSnrAveTemp[j + i * 8] / 256f);
                         // Draws the raw sensor values, not the interpolated ones; the y offset
                         // places the text slightly above the cell centre.
-                        g.DrawString(temp.ToString("N2"), new Font("Tahoma", stepSizeY), System.Drawing.Brushes.Black, j*sizeOfElement, i*sizeOfElement + (sizeOfElement/2 - stepSizeY));
+                        g.DrawString(temp.ToString("N2"), font, System.Drawing.Brushes.Black, j*sizeOfElement, i*sizeOfElement + (sizeOfElement/2 - stepSizeY));
                     }
                 }
+                font.Dispose();
             }
             
             // Releases the drawing surface before the bitmap goes to the caller.

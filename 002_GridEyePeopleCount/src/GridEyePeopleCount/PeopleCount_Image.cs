@@ -9,8 +9,8 @@ namespace GridEyePeopleCount
     class PeopleCount_Image
     {
         /// <summary>
-        /// Reloaded on every call and never disposed here; each call leaves the previous image to
-        /// the garbage collector.
+        /// Reloaded on every call and disposed once the scaled copy is made, which also releases
+        /// the file.
         /// </summary>
         private Image PCPicture;
         /// <summary>
@@ -122,8 +122,11 @@ namespace GridEyePeopleCount
                 }
             }
             g.Dispose();
+            p.Dispose();
+            myBrush.Dispose();
             // Scales the annotated background to the requested size; the caller owns the result.
             Bitmap output = new Bitmap(PCPicture,width,height);
+            PCPicture.Dispose();
             return output;
         }
         /// <summary>
@@ -216,7 +219,10 @@ namespace GridEyePeopleCount
                 }
             }
             g.Dispose();
+            p.Dispose();
+            myBrush.Dispose();
             Bitmap output = new Bitmap(PCPicture, width, height);
+            PCPicture.Dispose();
             return output;
         }
 
@@ -315,7 +321,10 @@ namespace GridEyePeopleCount
                 }
             }
             g.Dispose();
+            p.Dispose();
+            myBrush.Dispose();
             Bitmap output = new Bitmap(PCPicture, width, height);
+            PCPicture.Dispose();
             return output;
         }
     }

@@ -164,6 +164,7 @@ namespace GridEye
             openFileDialog.Filter = "log files (*.log)|*.log";
             if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
+                replayLogFile?.Close();
                 replayLogFile = new System.IO.FileStream(openFileDialog.FileName, FileMode.Open);
                 buttonStartReplay.Enabled = true;
             }

@@ -298,12 +298,10 @@ namespace GridEyePeopleCount
 			        {	
 				        gradPerpCurr2 = 0; 
 				        midValY = (short)(outArray[y * 2 * (inArraySizeX * 2 - 1) + x] + gradPerpCurr2);
-				        // This assignment is overwritten on the next line and has no effect.
-				        midGradYCurr = midGradYNext;
-				        midGradYCurr =  (short)(outArray[(y + 2) * 2 * (inArraySizeX * 2 - 1) + x] - outArray[(y + 1) * 2 * (inArraySizeX * 2 - 1) + x]);
-				        // Uses midGradYNext left over from the previous column or an earlier call,
-				        // not a freshly computed gradient.
-				        gradPerpCurr2 = (short)(SmoothCoeff * ((midGradYNext - midGradYCurr)>>1));
+				        // The gradients of the first two row pairs, as at the start of the x pass.
+				        midGradYCurr =  (short)(outArray[(y + 1) * 2 * (inArraySizeX * 2 - 1) + x] - outArray[y * 2 * (inArraySizeX * 2 - 1) + x]);
+				        midGradYNext =  (short)(outArray[(y + 2) * 2 * (inArraySizeX * 2 - 1) + x] - outArray[(y + 1) * 2 * (inArraySizeX * 2 - 1) + x]);
+				        gradPerpCurr2 = (short)(SmoothCoeff * ((midGradYCurr - midGradYNext)>>1));
 				        gradPerpNext2 = (short)(outArray[(y + 1) * 2 * (inArraySizeX * 2 - 1) + x] + gradPerpCurr2);
                         outArray[y * 2 * (inArraySizeX * 2 - 1) + (inArraySizeX * 2 - 1) + x] = (short)((midValY + gradPerpNext2) >> 1);
 			        }
@@ -325,8 +323,9 @@ namespace GridEyePeopleCount
 				        midGradYNext =  (short)(outArray[(y + 1) * 2 * (inArraySizeX * 2 - 1) + x] - outArray[y * 2 * (inArraySizeX * 2 - 1) + x]);
 				        gradPerpCurr2 = (short)(SmoothCoeff * ((midGradYCurr + midGradYNext)>>1));
 				        midValY = (short)(outArray[y * 2 * (inArraySizeX * 2 - 1) + x] + gradPerpCurr2);
-				        // Overwritten on the next line, so only the later assignment counts.
-				        midGradYNext = midGradYCurr;
+				        // The next gradient of this pair becomes the current one for the lower
+				        // endpoint's correction, as in the x pass.
+				        midGradYCurr = midGradYNext;
 				        midGradYNext =  (short)(outArray[(y + 2) * 2 * (inArraySizeX * 2 - 1) + x] - outArray[(y + 1) * 2 * (inArraySizeX * 2 - 1) + x]);
 				        gradPerpCurr2 = (short)(SmoothCoeff * ((midGradYCurr - midGradYNext)>>1));
 				        gradPerpNext2 = (short)(outArray[(y + 1) * 2 * (inArraySizeX * 2 - 1) + x] + gradPerpCurr2);

@@ -391,8 +391,8 @@ namespace GridEyePeopleCount
 
         /// <summary>
         /// For each active person, collects up to three heat spots whose squared distance to the
-        /// estimated position is within ulDistThreshold. The candidates are then sorted nearest
-        /// first. Slots that were not filled keep distance ulong.MaxValue and id 255.
+        /// estimated position is within ulDistThreshold, kept sorted nearest first. Slots that
+        /// were not filled keep distance ulong.MaxValue and id 255.
         /// </summary>
         private void calculateDistances(byte ucMaxPossiblePeople, byte ucPeopleInMemory, byte ucDetectNum, ulong ulDistThreshold, coh_t[] astrCenterOfHeat, PeoplePassTopView[] astrPeoplePass)
         {
@@ -436,6 +436,8 @@ namespace GridEyePeopleCount
                             {
                                 astrPeoplePass[i].strFittingHeatSpots[spotToEdit].distance = ulThatSpotDistance;
                                 astrPeoplePass[i].strFittingHeatSpots[spotToEdit].ucHeatSpotId = j;
+                                // sorted after each placement, so the next closer spot replaces the farthest
+                                sortSpots(astrPeoplePass[i].strFittingHeatSpots);
                             }
 
                         }
@@ -785,6 +787,8 @@ namespace GridEyePeopleCount
                             {
                                 astrPeoplePass[i].strFittingHeatSpots[spotToEdit].distance = ulThatSpotDistance;
                                 astrPeoplePass[i].strFittingHeatSpots[spotToEdit].ucHeatSpotId = j;
+                                // sorted after each placement, so the next closer spot replaces the farthest
+                                sortSpots(astrPeoplePass[i].strFittingHeatSpots);
                             }
 
                         }

@@ -8,7 +8,8 @@ namespace USB_Driver_Installer.Tests
     public class InstallerTests
     {
         // Runs the built installer under Mono, as its users run it, and returns all it printed,
-        // the started stand-in's output included; Enter is answered at once.
+        // the started stand-in's output included. Its input is closed at once, which ends a wait
+        // for Enter, and writes nothing to an installer that has already exited.
         static string RunInstaller(string arguments)
         {
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "USB_Driver_Installer.exe");
@@ -20,7 +21,7 @@ namespace USB_Driver_Installer.Tests
             };
             using (Process process = Process.Start(start))
             {
-                process.StandardInput.WriteLine();
+                process.StandardInput.Close();
                 string output = process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
                 return output;

@@ -6,7 +6,7 @@ namespace GridEyePeopleCount
 {   
     /// <summary>
     /// Counts crossings of up to three counting lines by tracked people. counterValues holds two
-    /// totals, indexed by (int)direction, and only the first ucNumberOfLines entries of
+    /// totals, indexed by direction, and only the first ucNumberOfLines entries of
     /// countingLines are used.
     /// </summary>
     public class GE_People_Counter
@@ -88,11 +88,11 @@ namespace GridEyePeopleCount
                             long countingLine_StartEndVectorX = countingLines[j].end.X - countingLines[j].start.X;
                             long countingLine_StartEndVectorY = countingLines[j].end.Y - countingLines[j].start.Y;
                             long vectorProduct = ActPositionRelativeToStartPointX * countingLine_StartEndVectorX + ActPositionRelativeToStartPointY * countingLine_StartEndVectorY;
-                            long countingLineLengthPower22 = countingLine_StartEndVectorX *countingLine_StartEndVectorX + countingLine_StartEndVectorY *countingLine_StartEndVectorY;
+                            long countingLineLengthPowerOfTwo = countingLine_StartEndVectorX *countingLine_StartEndVectorX + countingLine_StartEndVectorY *countingLine_StartEndVectorY;
                             // u is the projection of the person onto the line, as a fraction of
                             // the line length. Zero-length lines never reach here, because
                             // bAMG_PUB_PC_SetCountlines drops them, so the divisor is not zero.
-                            float u = (float)vectorProduct / (float)countingLineLengthPower22;
+                            float u = (float)vectorProduct / (float)countingLineLengthPowerOfTwo;
 
                             //check if perpendicular intersect point not on countingLineSegment
                             long P3_x, P3_y, P3_SubstractionX, P3_SubstractionY, crossProduct;
@@ -133,12 +133,12 @@ namespace GridEyePeopleCount
                             // counted.
                             if ((vertexToLineDistanceVectorX > 0) && (g_astrPeoplePass[i].direction == direction.exit))
                             {
-                                counterValues[(int)direction.exit]++;
+                                counterValues[direction.exit]++;
                                 g_astrPeoplePass[i].counted = false;
                             }
                             else if ((vertexToLineDistanceVectorX < 0) && (g_astrPeoplePass[i].direction == direction.enter))
                             {
-                                counterValues[(int)direction.enter]++;
+                                counterValues[direction.enter]++;
                                 g_astrPeoplePass[i].counted = false;
                             }
                             else
@@ -199,13 +199,13 @@ namespace GridEyePeopleCount
                                     // that the hysteresis check recognises a return.
                                     if (determinant[2] < 0)
                                     {
-                                        counterValues[(int)direction.enter]++;
+                                        counterValues[direction.enter]++;
                                         g_astrPeoplePass[i].counted = true;
                                         g_astrPeoplePass[i].direction = direction.exit;
                                     }
                                     else
                                     {
-                                        counterValues[(int)direction.exit]++;
+                                        counterValues[direction.exit]++;
                                         g_astrPeoplePass[i].counted = true;
                                         g_astrPeoplePass[i].direction = direction.enter;
                                     }                                  
@@ -277,8 +277,8 @@ namespace GridEyePeopleCount
                 long countingLine_StartEndVectorX = strCountline[ucCounter].end.X - strCountline[ucCounter].start.X;
                 long countingLine_StartEndVectorY = strCountline[ucCounter].end.Y - strCountline[ucCounter].start.Y;
                 long vectorProduct = ActPositionRelativeToStartPointX * countingLine_StartEndVectorX + ActPositionRelativeToStartPointY * countingLine_StartEndVectorY;
-                long countingLineLengthPower22 = countingLine_StartEndVectorX * countingLine_StartEndVectorX + countingLine_StartEndVectorY * countingLine_StartEndVectorY;
-                float u = (float)vectorProduct / (float)countingLineLengthPower22;
+                long countingLineLengthPowerOfTwo = countingLine_StartEndVectorX * countingLine_StartEndVectorX + countingLine_StartEndVectorY * countingLine_StartEndVectorY;
+                float u = (float)vectorProduct / (float)countingLineLengthPowerOfTwo;
 
                 //check if perpendicular intersect point not on countingLineSegment
                 long P3_x, P3_y, P3_SubstractionX, P3_SubstractionY, crossProduct;
@@ -306,14 +306,14 @@ namespace GridEyePeopleCount
             if (currentSmallestDistance >= 0x186a0)
             {
                 // Returning to the stored side counts the opposite direction, as in the top view.
-                if ((vertexToLineDistanceVectorX > 0) && (g_astrPeoplePass[personIndex].ucDirection == (byte)direction.exit))
+                if ((vertexToLineDistanceVectorX > 0) && (g_astrPeoplePass[personIndex].ucDirection == direction.exit))
                 {
-                    counterValues[(byte)direction.exit]++;
+                    counterValues[direction.exit]++;
                     g_astrPeoplePass[personIndex].bCounted = false;
                 }
-                else if ((vertexToLineDistanceVectorX < 0) && (g_astrPeoplePass[personIndex].ucDirection == (byte)direction.enter))
+                else if ((vertexToLineDistanceVectorX < 0) && (g_astrPeoplePass[personIndex].ucDirection == direction.enter))
                 {
-                    counterValues[(byte)direction.enter]++;
+                    counterValues[direction.enter]++;
                     g_astrPeoplePass[personIndex].bCounted = false;
                 }
                 else
@@ -325,64 +325,64 @@ namespace GridEyePeopleCount
 
         }
         /// <summary>
-        /// Side view crossing test. The movement is horizontal at Y = 0, so VT has only an X
-        /// component. The intersection must have Y equal to 0 and X between the old and new
+        /// Side view crossing test. The movement is horizontal at Y = 0, so sideVectorInfo has only an
+        /// X component. The intersection must have Y equal to 0 and X between the old and new
         /// positions.
         /// </summary>
         private void vPCSV_actualizeCounter(short personIndex, PeoplePass.PeoplePassSideView[] g_astrPeoplePass, byte ucNumberOfLines, Line[] strCountline)
         {
-            long[] UT = new long[3], VT = new long[3], nenner = new long[3];
-            long[] schnittpunkt = { 0, 0 };
+            long[] parametricLineInfo = new long[3], sideVectorInfo = new long[3], determinant = new long[3];
+            long[] intersectionPoint = { 0, 0 };
             short ucCounter =0;
-            short O,W,N,S;
-            short mx,my,mnenner;
+            short lineRightPointX, lineUpPointY, lineLeftPointX, lineDownPointY;
+            short sideVectorRightPointX, sideVectorPointY, sideVectorLeftPointX;
 
             for (ucCounter = 0; ucCounter < ucNumberOfLines; ucCounter++)
             {
-                O = (short)((strCountline[ucCounter].start.X < strCountline[ucCounter].end.X) ? strCountline[ucCounter].end.X : strCountline[ucCounter].start.X);
-                W = (short)((strCountline[ucCounter].start.Y < strCountline[ucCounter].end.Y) ? strCountline[ucCounter].end.Y : strCountline[ucCounter].start.Y);
-                N = (short)((strCountline[ucCounter].start.X < strCountline[ucCounter].end.X) ? strCountline[ucCounter].start.X : strCountline[ucCounter].end.X);
-                S = (short)((strCountline[ucCounter].start.Y < strCountline[ucCounter].end.Y) ? strCountline[ucCounter].start.Y : strCountline[ucCounter].end.Y);
+                lineRightPointX = (short)((strCountline[ucCounter].start.X < strCountline[ucCounter].end.X) ? strCountline[ucCounter].end.X : strCountline[ucCounter].start.X);
+                lineUpPointY = (short)((strCountline[ucCounter].start.Y < strCountline[ucCounter].end.Y) ? strCountline[ucCounter].end.Y : strCountline[ucCounter].start.Y);
+                lineLeftPointX = (short)((strCountline[ucCounter].start.X < strCountline[ucCounter].end.X) ? strCountline[ucCounter].start.X : strCountline[ucCounter].end.X);
+                lineDownPointY = (short)((strCountline[ucCounter].start.Y < strCountline[ucCounter].end.Y) ? strCountline[ucCounter].start.Y : strCountline[ucCounter].end.Y);
 
-                UT[0] = strCountline[ucCounter].start.Y - strCountline[ucCounter].end.Y; //Y1-Y2
-                UT[1] = strCountline[ucCounter].end.X - strCountline[ucCounter].start.X; //X2-X1
-                UT[2] = strCountline[ucCounter].start.X * strCountline[ucCounter].end.Y - strCountline[ucCounter].start.Y * strCountline[ucCounter].end.X; //X1 * Y2 - Y1 * X2
+                parametricLineInfo[0] = strCountline[ucCounter].start.Y - strCountline[ucCounter].end.Y; //Y1-Y2
+                parametricLineInfo[1] = strCountline[ucCounter].end.X - strCountline[ucCounter].start.X; //X2-X1
+                parametricLineInfo[2] = strCountline[ucCounter].start.X * strCountline[ucCounter].end.Y - strCountline[ucCounter].start.Y * strCountline[ucCounter].end.X; //X1 * Y2 - Y1 * X2
 
                 // Movement line along Y = 0 from shOldPosX to shActPosX. This gives a = 0 and c =
                 // 0, so it passes through the origin line Y = 0.
-                VT[0] = 0 - 0;
-                VT[1] = g_astrPeoplePass[personIndex].shOldPosX - g_astrPeoplePass[personIndex].shActPosX;
-                VT[2] = 0;
+                sideVectorInfo[0] = 0 - 0;
+                sideVectorInfo[1] = g_astrPeoplePass[personIndex].shOldPosX - g_astrPeoplePass[personIndex].shActPosX;
+                sideVectorInfo[2] = 0;
 
-                nenner[0] = UT[1] * VT[2] - UT[2] * VT[1];
-                nenner[1] = UT[2] * VT[0] - UT[0] * VT[2];
-                nenner[2] = UT[0] * VT[1] - UT[1] * VT[0];
+                determinant[0] = parametricLineInfo[1] * sideVectorInfo[2] - parametricLineInfo[2] * sideVectorInfo[1];
+                determinant[1] = parametricLineInfo[2] * sideVectorInfo[0] - parametricLineInfo[0] * sideVectorInfo[2];
+                determinant[2] = parametricLineInfo[0] * sideVectorInfo[1] - parametricLineInfo[1] * sideVectorInfo[0];
 
-                schnittpunkt[0] = (long)((double)nenner[0] / (double)nenner[2]);
-                schnittpunkt[1] = (long)((double)nenner[1] / (double)nenner[2]);
+                intersectionPoint[0] = (long)((double)determinant[0] / (double)determinant[2]);
+                intersectionPoint[1] = (long)((double)determinant[1] / (double)determinant[2]);
 
-                // N/O and S/W are the line's minimum/maximum X and minimum/maximum Y, used to keep
-                // the intersection on the segment.
-                if (schnittpunkt[0] >= N && schnittpunkt[0] <= O && schnittpunkt[1] >= S && schnittpunkt[1] <= W)
+                // The line's bounding box keeps the intersection on the segment.
+                if (intersectionPoint[0] >= lineLeftPointX && intersectionPoint[0] <= lineRightPointX && intersectionPoint[1] >= lineDownPointY && intersectionPoint[1] <= lineUpPointY)
                 {
-                    mx = (short)((g_astrPeoplePass[personIndex].shActPosX < g_astrPeoplePass[personIndex].shOldPosX) ? g_astrPeoplePass[personIndex].shOldPosX : g_astrPeoplePass[personIndex].shActPosX);
-                    my = 0;
-                    mnenner = (short)((g_astrPeoplePass[personIndex].shActPosX < g_astrPeoplePass[personIndex].shOldPosX) ? g_astrPeoplePass[personIndex].shActPosX : g_astrPeoplePass[personIndex].shOldPosX);
+                    sideVectorRightPointX = (short)((g_astrPeoplePass[personIndex].shActPosX < g_astrPeoplePass[personIndex].shOldPosX) ? g_astrPeoplePass[personIndex].shOldPosX : g_astrPeoplePass[personIndex].shActPosX);
+                    sideVectorPointY = 0;
+                    sideVectorLeftPointX = (short)((g_astrPeoplePass[personIndex].shActPosX < g_astrPeoplePass[personIndex].shOldPosX) ? g_astrPeoplePass[personIndex].shActPosX : g_astrPeoplePass[personIndex].shOldPosX);
 
-                    // my is 0 on both sides, so only intersections exactly at Y = 0 are accepted.
-                    if (schnittpunkt[0] >= mnenner && schnittpunkt[0] <= mx && schnittpunkt[1] >= my && schnittpunkt[1] <= my)
+                    // sideVectorPointY is 0 on both sides, so only intersections exactly at Y = 0 are
+                    // accepted.
+                    if (intersectionPoint[0] >= sideVectorLeftPointX && intersectionPoint[0] <= sideVectorRightPointX && intersectionPoint[1] >= sideVectorPointY && intersectionPoint[1] <= sideVectorPointY)
                     {
-                        if (nenner[2] < 0)
+                        if (determinant[2] < 0)
                         {
-                            counterValues[(byte)direction.enter]++;
+                            counterValues[direction.enter]++;
                             g_astrPeoplePass[personIndex].bCounted = true;
-                            g_astrPeoplePass[personIndex].ucDirection = (byte)direction.exit;
+                            g_astrPeoplePass[personIndex].ucDirection = direction.exit;
                         }
                         else
                         {
-                            counterValues[(byte)direction.exit]++;
+                            counterValues[direction.exit]++;
                             g_astrPeoplePass[personIndex].bCounted = true;
-                            g_astrPeoplePass[personIndex].ucDirection = (byte)direction.enter;
+                            g_astrPeoplePass[personIndex].ucDirection = direction.enter;
                         }
                     }
                 }

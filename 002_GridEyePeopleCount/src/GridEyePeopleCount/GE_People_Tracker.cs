@@ -62,15 +62,12 @@ namespace GridEyePeopleCount
 
         public void trackPeople(GE_People_Detector peopleDetector, PeoplePassTopView[] astrPeoplePass)
         {
-            byte g_usImgSzX = 15;
-            byte g_usImgSzY = 15;
+            byte ucImgSzX = 15;
+            byte ucImgSzY = 15;
             byte ucMaxPossiblePeople = 16;
             ushort usPeopleIdx = 0;
-            ushort i = 0, j = 0, usNextID = 0, usCntMaxPeople = 0;
+            ushort i = 0, j = 0, usCntMaxPeople = 0;
             byte ucCntPersonNow = 0, ucValidPersonCounter = 0;
-            short shXDiff = 0, shYDiff = 0;
-            short shXdoublePixelSz = shAMG_PUB_CMN_ConvFtoS(g_usImgSzX);
-            short shYdoublePixelSz = shAMG_PUB_CMN_ConvFtoS(g_usImgSzY);
             ulong ulDistance = 0L, ulDistThreshold = 0L;
             ulong ulShortestDistance = ulong.MaxValue;
 
@@ -86,7 +83,7 @@ namespace GridEyePeopleCount
             ushort usShortestIndex = 0; 
             ausMatchedCOH = new ushort[peopleDetector.ucDetectNum];            
             ushort usDetectImgIdx = 0;
-            ushort iCoolingDown = 0;
+            ushort usVisitedPeople = 0;
 
             // initialize ausMatchedPeople, aulShortestDistances for persons and ausMatchedCOH for COH
             initializeArrays(ucMaxPossiblePeople, peopleDetector.ucDetectNum, astrPeoplePass);
@@ -109,7 +106,7 @@ namespace GridEyePeopleCount
                 if (ausMatchedCOH[i] == 32767)
                 {
                     ulShortestDistance = ulong.MaxValue;
-                    for (j = 0; j < 16; j++)
+                    for (j = 0; j < ucMaxPossiblePeople; j++)
                     {
                         if (astrPeoplePass[j].ucID != 0)
                         {
@@ -140,8 +137,8 @@ namespace GridEyePeopleCount
                         ausMatchedPeople[usShortestIndex] = (ushort)states.matched;
                     }
                     // here we hadle new person who will enter the scene
-                    else if (!(peopleDetector.astrCenterOfHeat[i].ashCOH[0] > 5 * 256 && peopleDetector.astrCenterOfHeat[i].ashCOH[0] < shAMG_PUB_CMN_ConvFtoS((byte)(g_usImgSzX - 5)) &&
-                        peopleDetector.astrCenterOfHeat[i].ashCOH[1] > 5 * 256) || !(peopleDetector.astrCenterOfHeat[i].ashCOH[1] < shAMG_PUB_CMN_ConvFtoS((byte)(g_usImgSzY - 5))))
+                    else if (!(peopleDetector.astrCenterOfHeat[i].ashCOH[0] > 5 * 256 && peopleDetector.astrCenterOfHeat[i].ashCOH[0] < shAMG_PUB_CMN_ConvFtoS((byte)(ucImgSzX - 5)) &&
+                        peopleDetector.astrCenterOfHeat[i].ashCOH[1] > 5 * 256) || !(peopleDetector.astrCenterOfHeat[i].ashCOH[1] < shAMG_PUB_CMN_ConvFtoS((byte)(ucImgSzY - 5))))
                     {
                         // IDs continue from the highest one in use, so a freed slot never reuses a
                         // live ID. The ID is stored as a byte, so past 255 it starts again at 1 and
@@ -150,7 +147,7 @@ namespace GridEyePeopleCount
                         while (usCntMaxPeople > 255 || Array.Exists(astrPeoplePass, p => p.ucID == usCntMaxPeople))
                             usCntMaxPeople = (ushort)(usCntMaxPeople % 256 + 1);
 
-                        for (j = 0; j < 16; j++)
+                        for (j = 0; j < ucMaxPossiblePeople; j++)
                         {
                             if (astrPeoplePass[j].ucID == 0)
                             {
@@ -192,9 +189,6 @@ namespace GridEyePeopleCount
                     astrPeoplePass[ausMatchedCOH[i]].usActPos.X = peopleDetector.astrCenterOfHeat[i].ashCOH[0];
                     astrPeoplePass[ausMatchedCOH[i]].usActPos.Y = peopleDetector.astrCenterOfHeat[i].ashCOH[1];
 
-
-                    shXDiff = (short)(astrPeoplePass[ausMatchedCOH[i]].usActPos.X - astrPeoplePass[ausMatchedCOH[i]].usOldPos.X);
-                    shYDiff = (short)(astrPeoplePass[ausMatchedCOH[i]].usActPos.Y - astrPeoplePass[ausMatchedCOH[i]].usOldPos.Y);
 
                     astrPeoplePass[ausMatchedCOH[i]].usEstPos.X = astrPeoplePass[ausMatchedCOH[i]].usActPos.X;
                     astrPeoplePass[ausMatchedCOH[i]].usEstPos.Y = astrPeoplePass[ausMatchedCOH[i]].usActPos.Y;
@@ -246,9 +240,6 @@ namespace GridEyePeopleCount
                             astrPeoplePass[usPeopleIdx].usActPos.X = astrPeoplePass[usPeopleIdx].usEstPos.X;
                             astrPeoplePass[usPeopleIdx].usActPos.Y = astrPeoplePass[usPeopleIdx].usEstPos.Y;
 
-                            shXDiff = (short)(astrPeoplePass[usPeopleIdx].usActPos.X - astrPeoplePass[usPeopleIdx].usOldPos.X);
-                            shYDiff = (short)(astrPeoplePass[usPeopleIdx].usActPos.Y - astrPeoplePass[usPeopleIdx].usOldPos.Y);
-
                             if (astrPeoplePass[usPeopleIdx].shEstFrames == 0)
                             {
                                 astrPeoplePass[usPeopleIdx].usEstPos.X = astrPeoplePass[usPeopleIdx].usActPos.X;
@@ -261,13 +252,13 @@ namespace GridEyePeopleCount
                             }
 
                             // handle relations within himself and all persons - if maybe it is only one instance in reality, make him estimated
-                            iCoolingDown = 0;
+                            usVisitedPeople = 0;
                             astrPeoplePass[usPeopleIdx].bHided = false;
-                            for (int j1 = 0; j1 < 16; j1++)
+                            for (int j1 = 0; j1 < ucMaxPossiblePeople; j1++)
                             {
                                 if (astrPeoplePass[j1].ucID != 0)
                                 {
-                                    iCoolingDown++;
+                                    usVisitedPeople++;
 
                                     if (usPeopleIdx != j1)
                                     {
@@ -290,13 +281,13 @@ namespace GridEyePeopleCount
 
                                     // Stops after all persons known from the last frame have been
                                     // visited.
-                                    if (iCoolingDown >= g_ucPeopleInMemory)
+                                    if (usVisitedPeople >= g_ucPeopleInMemory)
                                         break;
                                 }
                             }
 
                             // if he is estimated but in fact he isnt, mark him to others as hided
-                            usDetectImgIdx = (ushort)((astrPeoplePass[usPeopleIdx].usActPos.X >> 8) + (astrPeoplePass[usPeopleIdx].usActPos.Y >> 8) * g_usImgSzX);
+                            usDetectImgIdx = (ushort)((astrPeoplePass[usPeopleIdx].usActPos.X >> 8) + (astrPeoplePass[usPeopleIdx].usActPos.Y >> 8) * ucImgSzX);
                             // A lost-frame is counted only when the detector sees nothing at the
                             // estimated pixel and the person is not hidden.
                             if (peopleDetector.g_aucDetectImg[usDetectImgIdx] == 0 && !astrPeoplePass[usPeopleIdx].bHided)
@@ -338,7 +329,7 @@ namespace GridEyePeopleCount
             }
 
             // handle every person again
-            for (usPeopleIdx = 0; usPeopleIdx < 16; usPeopleIdx++)
+            for (usPeopleIdx = 0; usPeopleIdx < ucMaxPossiblePeople; usPeopleIdx++)
             {
                 if (astrPeoplePass[usPeopleIdx].ucID != 0 && ausMatchedPeople[usPeopleIdx] == (ushort)states.perhapsLeaved)
                 {
@@ -362,7 +353,7 @@ namespace GridEyePeopleCount
             ucValidPersonCounter = 0;
 
             // make new memory counter (can not be incremental because of death of some people)
-            for (usPeopleIdx = 0; usPeopleIdx < 16; usPeopleIdx++)
+            for (usPeopleIdx = 0; usPeopleIdx < ucMaxPossiblePeople; usPeopleIdx++)
             {
                 if (astrPeoplePass[usPeopleIdx].ucID != 0)
                     ucCntPersonNow++;
@@ -426,7 +417,7 @@ namespace GridEyePeopleCount
                             {
                                 if (ulThatSpotDistance < astrPeoplePass[i].strFittingHeatSpots[k].distance)
                                 {
-                                    spotToEdit = (byte)k;
+                                    spotToEdit = k;
                                     if (astrPeoplePass[i].strFittingHeatSpots[k].distance == ulong.MaxValue)
                                         break;
                                 }
@@ -501,10 +492,10 @@ namespace GridEyePeopleCount
         /// person takes it, and the previous owner is set back to unproved and retried on its next
         /// candidate. The outer loop repeats until no displacement happens.
         /// </summary>
-        private void vPTTV_matchEstimatedPositionsWithCOH(byte ucMaxPossiblePeople, byte ucPeopleInMemory, byte ucDetectNum, ulong ulDistThreshold, coh_t[] astrLineOfHeat, PeoplePassTopView[] astrPeoplePass)
+        private void vPTTV_matchEstimatedPositionsWithCOH(byte ucMaxPossiblePeople, byte ucPeopleInMemory, byte ucDetectNum, ulong ulDistThreshold, coh_t[] astrCenterOfHeat, PeoplePassTopView[] astrPeoplePass)
         {
             ushort i = 0;
-            int success = 0;
+            int counter = 0;
             ushort j = 0;
             byte k = 0;
             byte ucIdToEstimation = 0;
@@ -518,7 +509,7 @@ namespace GridEyePeopleCount
                     {
                         // Only unproved persons search. Matched persons keep their spot unless
                         // someone closer displaces them.
-                        if (ausMatchedPeople[i] == 0) // 0 means unproved
+                        if (ausMatchedPeople[i] == (ushort)states.unproved)
                         {
                             // for center of heats
                             for (j = 0; j < 3; j++)
@@ -526,15 +517,15 @@ namespace GridEyePeopleCount
                                 if (astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId != 255)
                                 {
                                     // try to fit matrix position to center of heat
-                                    if (ausMatchedCOH[(int)astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId] == 32767) // is not estimated by any position
+                                    if (ausMatchedCOH[astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId] == 32767) // is not estimated by any position
                                     {
                                         ausMatchedPeople[i] = (ushort)states.matched;
-                                        ausMatchedCOH[(int)astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId] = i;       // connect matches
+                                        ausMatchedCOH[astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId] = i;       // connect matches
                                         break;
                                     }
                                     else
                                     {
-                                        ucIdToEstimation = (byte)ausMatchedCOH[(int)astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId];     // else save id of estimated person
+                                        ucIdToEstimation = (byte)ausMatchedCOH[astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId];     // else save id of estimated person
 
                                         // Finds which of the owner's three candidate slots refers
                                         // to the same spot, so the two distances can be compared.
@@ -561,10 +552,10 @@ namespace GridEyePeopleCount
                         }
 
                         // stop cycle if we come to the persons number
-                        success++;
-                        if (success >= ucPeopleInMemory)
+                        counter++;
+                        if (counter >= ucPeopleInMemory)
                         {
-                            success = 0;
+                            counter = 0;
                             break;
                         }
                     }
@@ -581,13 +572,11 @@ namespace GridEyePeopleCount
         /// </summary>
         public void trackPeople(GE_People_Detector peopleDetector, PeoplePassSideView[] astrPeoplePass)
         {
-            byte g_usImgSzX = 15;
-            byte g_usImgSzY = 15;
+            byte ucImgSzX = 15;
+            byte ucImgSzY = 15;
             byte ucMaxPossiblePeople = 16;
             ushort usNextID = 0;
             byte ucCntPersonNow = 0;
-            short shXdoublePixelSz = shAMG_PUB_CMN_ConvFtoS(g_usImgSzX);
-            short shYdoublePixelSz = shAMG_PUB_CMN_ConvFtoS(g_usImgSzY);
             ulong ulDistThreshold = 0L;
             ulong ulDistRadiusThresh = 0L;
 
@@ -614,7 +603,7 @@ namespace GridEyePeopleCount
             vPTSV_matchEstimatedPositionsWithLOH(ucMaxPossiblePeople, (byte)g_ucPeopleInMemory, peopleDetector.ucDetectNum, ulDistThreshold, peopleDetector.astrLineOfHeat, astrPeoplePass);
 
             // match missing persons with rest of LOH's
-            vPTSV_matchMissingLOH(g_usImgSzX, g_usImgSzY, ucMaxPossiblePeople, peopleDetector.ucDetectNum, ulDistThreshold, usNextID, peopleDetector.astrLineOfHeat, astrPeoplePass);
+            vPTSV_matchMissingLOH(ucImgSzX, ucImgSzY, ucMaxPossiblePeople, peopleDetector.ucDetectNum, ulDistThreshold, usNextID, peopleDetector.astrLineOfHeat, astrPeoplePass);
 
             // move tracked people to the actual positions
             vPTSV_actualizePeopleData(peopleDetector.ucDetectNum, astrPeoplePass, peopleDetector.astrLineOfHeat);
@@ -639,7 +628,7 @@ namespace GridEyePeopleCount
 
             for (i = 0; i < ucMaxPossiblePeople; i++)
             {
-                ausMatchedPeople[i] = 0;    // 0 means unproved
+                ausMatchedPeople[i] = (ushort)states.unproved;
                 aulShortestDistances[i] = ulong.MaxValue;
 
 
@@ -660,7 +649,7 @@ namespace GridEyePeopleCount
 
             for (i = 0; i < ucMaxPossiblePeople; i++)
             {
-                ausMatchedPeople[i] = 0;    // 0 means unproved
+                ausMatchedPeople[i] = (ushort)states.unproved;
                 aulShortestDistances[i] = ulong.MaxValue;
 
                 for (j = 0; j < astrPeoplePass[i].strFittingHeatSpots.Length; j++)
@@ -687,7 +676,7 @@ namespace GridEyePeopleCount
 
             for (i = 0; i < ucMaxPossiblePeople; i++)
             {
-                ausMatchedPeople[i] = 0;    // 0 means unproved
+                ausMatchedPeople[i] = (ushort)states.unproved;
                 aulShortestDistances[i] = ulong.MaxValue;
 
                 for (j = 0; j < astrPeoplePass[i].strFittingHeatSpots.Length; j++)
@@ -748,9 +737,6 @@ namespace GridEyePeopleCount
             byte j = 0, k = 0;
             ulong ulThatSpotDistance = ulong.MaxValue;
             byte spotToEdit = 255;
-            bool spotOK = true;
-            ulong ulDistance = 0;
-            byte ucid = 0;
             ushort heatsize = 0;
 
             // for persons
@@ -761,7 +747,7 @@ namespace GridEyePeopleCount
                     // for line of heats
                     for (j = 0; j < ucDetectNum; j++)
                     {
-                        ulThatSpotDistance = (ulong)Math.Abs((float)astrLineOfHeat[j].shLohXPos - (float)astrPeoplePass[i].shEstPosX);
+                        ulThatSpotDistance = (ulong)Math.Abs(astrLineOfHeat[j].shLohXPos - astrPeoplePass[i].shEstPosX);
                         ulThatSpotDistance *= ulThatSpotDistance;
 
                         // Height of the heat line in fixed-point units. The ±1024 window around
@@ -777,7 +763,7 @@ namespace GridEyePeopleCount
                             {
                                 if (ulThatSpotDistance < astrPeoplePass[i].strFittingHeatSpots[k].distance)
                                 {
-                                    { spotToEdit = (byte)k; }
+                                    spotToEdit = k;
                                     if (astrPeoplePass[i].strFittingHeatSpots[k].distance == ulong.MaxValue)
                                         break;
                                 }
@@ -815,7 +801,7 @@ namespace GridEyePeopleCount
         private void vPTSV_matchEstimatedPositionsWithLOH(byte ucMaxPossiblePeople, byte ucPeopleInMemory, byte ucDetectNum, ulong ulDistThreshold, loh_t[] astrLineOfHeat, PeoplePassSideView[] astrPeoplePass)
         {
             ushort i = 0;
-            int success = 0;
+            int counter = 0;
             ushort j = 0;
             byte k = 0;
             byte ucIdToEstimation = 0;
@@ -827,7 +813,7 @@ namespace GridEyePeopleCount
                 {
                     if (astrPeoplePass[i].ucID != 0)
                     {
-                        if (ausMatchedPeople[i] == 0) // 0 means unproved
+                        if (ausMatchedPeople[i] == (ushort)states.unproved)
                         {
                             // for center of heats
                             for (j = 0; j < 3; j++)
@@ -835,19 +821,19 @@ namespace GridEyePeopleCount
                                 // A line is used only if it spans row 1920 (7.5 px). This requires
                                 // the blob to cross the middle of the image vertically.
                                 if (astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId != 255 &&
-                                    astrLineOfHeat[(int)astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId].shLohStartCoordTop < 1920 &&
-                                    astrLineOfHeat[(int)astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId].shLohStartCoordBottom > 1920)
+                                    astrLineOfHeat[astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId].shLohStartCoordTop < 1920 &&
+                                    astrLineOfHeat[astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId].shLohStartCoordBottom > 1920)
                                 {
                                     // try to fit matrix position to center of heat
-                                    if (ausMatchedCOH[(int)astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId] == 32767) // is not estimated by any position
+                                    if (ausMatchedCOH[astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId] == 32767) // is not estimated by any position
                                     {
                                         ausMatchedPeople[i] = (ushort)states.matched;
-                                        ausMatchedCOH[(int)astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId] = i;       // connect matches
+                                        ausMatchedCOH[astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId] = i;       // connect matches
                                         break;
                                     }
                                     else
                                     {
-                                        ucIdToEstimation = (byte)ausMatchedCOH[(int)astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId];     // else save id of estimated person
+                                        ucIdToEstimation = (byte)ausMatchedCOH[astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId];     // else save id of estimated person
 
                                         for (k = 0; k < 3; k++)
                                         {
@@ -870,10 +856,10 @@ namespace GridEyePeopleCount
                         }
 
                         // stop cycle if we come to the persons number
-                        success++;
-                        if (success >= ucPeopleInMemory)
+                        counter++;
+                        if (counter >= ucPeopleInMemory)
                         {
-                            success = 0;
+                            counter = 0;
                             break;
                         }
                     }
@@ -892,49 +878,49 @@ namespace GridEyePeopleCount
         {
             ushort i = 0;
             ushort j = 0;
-            int success = 0;
+            int counter = 0;
             ulong ulDistance = 0;
             ulong smallestDistance = ulong.MaxValue;
-            ushort shortestdist = 0;
+            ushort usShortestIndex = 0;
 
             // try to match by last known distance
             for (i = 0; i < ucMaxPossiblePeople; i++)
             {
                 if (astrPeoplePass[i].ucID != 0)
                 {
-                    if (ausMatchedPeople[i] == 0) // 0 means unproved
+                    if (ausMatchedPeople[i] == (ushort)states.unproved)
                     {
                         smallestDistance = ulong.MaxValue;
                         // for center of heats
                         for (j = 0; j < ucDetectNum; j++)
                         {
-                            ulDistance = (ulong)Math.Abs((float)astrLineOfHeat[j].shLohXPos - (float)astrPeoplePass[i].shActPosX);
+                            ulDistance = (ulong)Math.Abs(astrLineOfHeat[j].shLohXPos - astrPeoplePass[i].shActPosX);
                             ulDistance *= ulDistance;
 
                             if (smallestDistance > ulDistance)
                             {
                                 smallestDistance = ulDistance;
-                                shortestdist = j;
+                                usShortestIndex = j;
                             }
                         }
 
                         if (smallestDistance <= ulDistThreshold)
                         {
                             // check that there is not already in matched
-                            if (ausMatchedCOH[shortestdist] != 32767)
+                            if (ausMatchedCOH[usShortestIndex] != 32767)
                             {
-                                if (smallestDistance <= aulShortestDistances[ausMatchedCOH[shortestdist]])
+                                if (smallestDistance <= aulShortestDistances[ausMatchedCOH[usShortestIndex]])
                                 {
-                                    ausMatchedPeople[ausMatchedCOH[shortestdist]] = (ushort)states.perhapsLeaved;
+                                    ausMatchedPeople[ausMatchedCOH[usShortestIndex]] = (ushort)states.perhapsLeaved;
 
-                                    ausMatchedCOH[shortestdist] = i;
+                                    ausMatchedCOH[usShortestIndex] = i;
                                     ausMatchedPeople[i] = (ushort)states.matched;
                                     aulShortestDistances[i] = smallestDistance;
                                 }
                             }
                             else
                             {
-                                ausMatchedCOH[shortestdist] = i;
+                                ausMatchedCOH[usShortestIndex] = i;
                                 ausMatchedPeople[i] = (ushort)states.matched;
                                 aulShortestDistances[i] = smallestDistance;
                             }
@@ -943,10 +929,10 @@ namespace GridEyePeopleCount
 
 
                     // stop cycle if we come to the persons number
-                    success++;
-                    if (success >= ucPeopleInMemory)
+                    counter++;
+                    if (counter >= ucPeopleInMemory)
                     {
-                        success = 0;
+                        counter = 0;
                         break;
                     }
                 }
@@ -964,7 +950,7 @@ namespace GridEyePeopleCount
             ushort i = 0;
             ulong ulDistance = 0;
             ulong smallestDistance = ulong.MaxValue;
-            ushort shortestdist = 0;
+            ushort usShortestIndex = 0;
 
             // try to match by last known distance
             for (i = 0; i < ucDetectNum; i++)
@@ -977,21 +963,21 @@ namespace GridEyePeopleCount
                     {
                         if (astrPeoplePass[j].ucID != 0)
                         {
-                            ulDistance = (ulong)Math.Abs((float)astrLineOfHeat[i].shLohXPos - (float)astrPeoplePass[j].shEstPosX);
+                            ulDistance = (ulong)Math.Abs(astrLineOfHeat[i].shLohXPos - astrPeoplePass[j].shEstPosX);
                             ulDistance *= ulDistance;
 
                             if (smallestDistance > ulDistance)
                             { 
                                 smallestDistance = ulDistance;
-                                shortestdist = j;
+                                usShortestIndex = j;
                             }
                         }
                     }
 
-                    if (ausMatchedPeople[shortestdist] == (ushort)states.perhapsLeaved && smallestDistance <= ulDistThreshold)
-                        ausMatchedPeople[shortestdist] = (ushort)states.matched;
-                    else if (ausMatchedPeople[shortestdist] == (ushort)states.matched && smallestDistance <= ulDistThreshold / 2)
-                        ausMatchedPeople[shortestdist] = (ushort)states.matched;
+                    if (ausMatchedPeople[usShortestIndex] == (ushort)states.perhapsLeaved && smallestDistance <= ulDistThreshold)
+                        ausMatchedPeople[usShortestIndex] = (ushort)states.matched;
+                    else if (ausMatchedPeople[usShortestIndex] == (ushort)states.matched && smallestDistance <= ulDistThreshold / 2)
+                        ausMatchedPeople[usShortestIndex] = (ushort)states.matched;
                     else if ((astrLineOfHeat[i].shLohXPos <= 192 * 4 || astrLineOfHeat[i].shLohXPos >= (ucImgSzX - 3) * 256) && (astrLineOfHeat[i].shLohStartCoordTop < 480 * 4 && astrLineOfHeat[i].shLohStartCoordBottom > 480 * 4))
                     {
                         // As in the top view: past 255 the IDs start again at 1 and skip those in use.
@@ -1087,9 +1073,9 @@ namespace GridEyePeopleCount
         {
             ushort j = 0;
             short distanceDif = 0;
-            short i = 0, shTemp = 0, shTemp2 = 0;
+            short i = 0;
             ushort shMaximumEstimatedFrames = 3;
-            byte idnumber = 0;
+            byte ucCoverIdx = 0;
 
             // moving estimation: the not tracked person is estimated only constant way forward, those one who has estimation 
             for (j = 0; j < ucMaxPossiblePeople; j++)
@@ -1102,28 +1088,27 @@ namespace GridEyePeopleCount
                         if (astrPeoplePass[j].bHided)
                         {
                             // find marked person
-                            idnumber = 0;
-                            // Looks up the covering person by ID. Reaching 16 means no slot has
-                            // that ID, and the person is then left unchanged.
-                            while (astrPeoplePass[idnumber].ucID != astrPeoplePass[j].bHidedFromId)
+                            ucCoverIdx = 0;
+                            // Looks up the covering person by ID. Reaching ucMaxPossiblePeople means
+                            // no slot has that ID, and the person is then left unchanged.
+                            while (astrPeoplePass[ucCoverIdx].ucID != astrPeoplePass[j].bHidedFromId)
                             {
-                                idnumber++;
-                                if (idnumber == 16)
+                                ucCoverIdx++;
+                                if (ucCoverIdx == ucMaxPossiblePeople)
                                 {
-                                    idnumber = 16;
                                     break;
                                 }
 
                             }
 
-                            if (idnumber != 16)
+                            if (ucCoverIdx != ucMaxPossiblePeople)
                             {
                                 astrPeoplePass[j].shOldPosX = astrPeoplePass[j].shActPosX;
                                 astrPeoplePass[j].shOldCoordTop = astrPeoplePass[j].shActCoordTop;
                                 astrPeoplePass[j].shOldCoordBottom = astrPeoplePass[j].shActCoordBottom;
 
 
-                                astrPeoplePass[j].shActPosX = astrPeoplePass[idnumber].shActPosX;
+                                astrPeoplePass[j].shActPosX = astrPeoplePass[ucCoverIdx].shActPosX;
                             }
 
 
@@ -1146,7 +1131,7 @@ namespace GridEyePeopleCount
                             else
                             {
                                 //Estimated position = Actual position
-                                astrPeoplePass[j].shEstPosX = (short)(astrPeoplePass[j].shActPosX);
+                                astrPeoplePass[j].shEstPosX = astrPeoplePass[j].shActPosX;
                             }
 
 
@@ -1199,12 +1184,10 @@ namespace GridEyePeopleCount
         /// least one of them is being estimated, are taken as one blob. The one with the smaller
         /// size is marked as hidden behind the other by ID.
         /// </summary>
-        private void vPTTV_findWrongDetectedPersons(byte ucPeopleInMemory, byte ucMaxPossiblePeople, ulong ulDistRadiusThresh, PeoplePassSideView[] astrPeoplePass)
+        private void vPTSV_findWrongDetectedPersons(byte ucPeopleInMemory, byte ucMaxPossiblePeople, ulong ulDistRadiusThresh, PeoplePassSideView[] astrPeoplePass)
         {
             ushort i = 0;
             ushort k = 0;
-            ushort j = 0;
-            short shTemp = 0, shTemp2 = 0;
             ushort cntpeople = 0;
             ushort cnt2 = 0;
             ulong distance = 0;
@@ -1229,7 +1212,7 @@ namespace GridEyePeopleCount
                                 // he must not be estimated
                                 if (ausMatchedPeople[k] != (ushort)states.perhapsLeaved)
                                 {
-                                    distance = (ulong)Math.Abs((float)astrPeoplePass[i].shActPosX - (float)astrPeoplePass[k].shActPosX);
+                                    distance = (ulong)Math.Abs(astrPeoplePass[i].shActPosX - astrPeoplePass[k].shActPosX);
                                     distance *= distance;
 
                                     // they are near 
@@ -1341,9 +1324,9 @@ namespace GridEyePeopleCount
         /// </summary>
         private short shAMG_PUB_CMN_ConvFtoS(float fVal)
         {
-            return ((fVal > 0.0)) ? ((short)((fVal * ((float)(256)))
+            return ((fVal > 0.0)) ? ((short)((fVal * 256f)
                         + 0.5))
-                        : ((short)((fVal * ((float)(256)))
+                        : ((short)((fVal * 256f)
                         - 0.5));
         }
 

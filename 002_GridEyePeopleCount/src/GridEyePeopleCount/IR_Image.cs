@@ -50,12 +50,12 @@ namespace GridEyePeopleCount
 
             //orginal size bitmap
             Bitmap outputInterpolatedbmp = new Bitmap(sizeOfOrignalBitmapX, sizeOfOrignalBitmapY);
-            // Sized for the final level; multipleBilinearInterpolation writes the whole grid into
+            // Sized for the final level; multipleInterpolation writes the whole grid into
             // it.
             short[] interpolatedPixelMatrix = new short[interPicSizeWidth * interPicSizeHeight];
 
             //filling the orignal size bitmap
-            multipleBilinearInterpolation(imageData.g_ashSnrAveTemp, intMethod, intLvl, interpolatedPixelMatrix);
+            multipleInterpolation(imageData.g_ashSnrAveTemp, intMethod, intLvl, interpolatedPixelMatrix);
 
             
             
@@ -73,7 +73,7 @@ namespace GridEyePeopleCount
                     // expects that range.
                     Color pixelColor;
                     //calculate temperature in degrees Celsius
-                    float temp = (float)interpolatedPixelMatrix[j + i * interPicSizeWidth] / 256f;
+                    float temp = interpolatedPixelMatrix[j + i * interPicSizeWidth] / 256f;
                     if (automaticRange)
                     {
                         // Integer division truncates to whole degrees, e.g. 7900/256 = 30.
@@ -138,7 +138,7 @@ namespace GridEyePeopleCount
                     for (int j = 0; j < 8; j++)
                     {
                         //calculate temperature in degrees Celsius
-                        float temp = (float)(imageData.g_ashSnrAveTemp[j + i * 8] / 256f);
+                        float temp = imageData.g_ashSnrAveTemp[j + i * 8] / 256f;
                         // Draws the raw sensor values, not the interpolated ones; the y offset
                         // places the text slightly above the cell centre.
                         g.DrawString(temp.ToString("N2"), font, System.Drawing.Brushes.Black, j*sizeOfElement, i*sizeOfElement + (sizeOfElement/2 - stepSizeY));
@@ -158,8 +158,7 @@ namespace GridEyePeopleCount
         private short twoPointInterpolation(int val1, int val2)
         {
             //shift right = +val1+val2/2
-            short outputValue = (short)((val1 + val2) >> 1);
-            return outputValue;
+            return (short)((val1 + val2) >> 1);
         }
         
         /// <summary>
@@ -356,7 +355,7 @@ namespace GridEyePeopleCount
         /// Each level applies interpolate once more, feeding each result into the next; the input
         /// is an 8x8 grid and outArray must match the final size of the level.
         /// </summary>
-        private void multipleBilinearInterpolation(short[] inArray, InterpolationMethod intMethod , InterpolationLevel interpolationLevel, short[] outArray)
+        private void multipleInterpolation(short[] inArray, InterpolationMethod intMethod , InterpolationLevel interpolationLevel, short[] outArray)
         {
             //assuming, that input is 8x8
             int inputPixelAmountX = 8;

@@ -76,7 +76,7 @@ namespace GridEyePeopleCount
                 if (astrPeoplePass[i].ucID != 0)
                 {
                     myBrush.Color = Color.FromArgb(areaTransparency, astrPeoplePass[i].color);
-                    for (int j = 0; j < 10; j++)
+                    for (int j = 0; j < astrPeoplePass[i].memory.Length; j++)
                     {
                         // A zero coordinate on either axis is treated as an empty history entry,
                         // so a real point on x=0 or y=0 is skipped too.
@@ -84,8 +84,8 @@ namespace GridEyePeopleCount
                         {
                             // Raw units -> interpolated pixels -> fraction of the grid -> picture
                             // pixels, rounded to the nearest pixel.
-                            int xPos = (int)((float)astrPeoplePass[i].memory[j].X / 256f / (float)numberSensorPixelsXDblMin1 * (float)PCPicture.Width + 0.5f);
-                            int yPos = (int)((float)astrPeoplePass[i].memory[j].Y / 256f / (float)numberSensorPixelsYDblMin1 * (float)PCPicture.Height + 0.5f);
+                            int xPos = (int)(astrPeoplePass[i].memory[j].X / 256f / numberSensorPixelsXDblMin1 * PCPicture.Width + 0.5f);
+                            int yPos = (int)(astrPeoplePass[i].memory[j].Y / 256f / numberSensorPixelsYDblMin1 * PCPicture.Height + 0.5f);
                             // Each history point is a 10-pixel dot in the person's colour at alpha
                             // 100.
                             g.FillEllipse(myBrush, xPos - 5, yPos - 5, 10, 10);
@@ -101,12 +101,12 @@ namespace GridEyePeopleCount
                 // marker.
                 if (astrPeoplePass[i].ucID != 0 && astrPeoplePass[i].bValidPerson)
                 {
-                    int xPos = (int)((float)astrPeoplePass[i].usActPos.X / 256f / (float)numberSensorPixelsXDblMin1 * (float)PCPicture.Width + 0.5f);
-                    int yPos = (int)((float)astrPeoplePass[i].usActPos.Y / 256f / (float)numberSensorPixelsYDblMin1 * (float)PCPicture.Height + 0.5f);
+                    int xPos = (int)(astrPeoplePass[i].usActPos.X / 256f / numberSensorPixelsXDblMin1 * PCPicture.Width + 0.5f);
+                    int yPos = (int)(astrPeoplePass[i].usActPos.Y / 256f / numberSensorPixelsYDblMin1 * PCPicture.Height + 0.5f);
                     // Offset grows with position, up to 40 px at the far edge, shifting the
                     // highlight toward the centre of the picture.
-                    int xRad = (int)((float)astrPeoplePass[i].usActPos.X / 256f / (float)numberSensorPixelsXDblMin1 * 40f + 0.5f);
-                    int yRad = (int)((float)astrPeoplePass[i].usActPos.Y / 256f / (float)numberSensorPixelsYDblMin1 * 40f + 0.5f);
+                    int xRad = (int)(astrPeoplePass[i].usActPos.X / 256f / numberSensorPixelsXDblMin1 * 40f + 0.5f);
+                    int yRad = (int)(astrPeoplePass[i].usActPos.Y / 256f / numberSensorPixelsYDblMin1 * 40f + 0.5f);
                     
                     System.Drawing.Drawing2D.GraphicsPath gp = new System.Drawing.Drawing2D.GraphicsPath();
                     gp.AddEllipse(xPos-50, yPos-50, 100, 100);
@@ -184,12 +184,12 @@ namespace GridEyePeopleCount
                 if (astrPeoplePass[i].ucID != 0)
                 {
                     myBrush.Color = Color.FromArgb(areaTransparency, astrPeoplePass[i].color);
-                    for (int j = 0; j < 10; j++)
+                    for (int j = 0; j < astrPeoplePass[i].memory.Length; j++)
                     {
                         if (astrPeoplePass[i].memory[j].X != 0 && astrPeoplePass[i].memory[j].Y != 0)
                         {
-                            int xPos = (int)((float)astrPeoplePass[i].memory[j].X / 256f / (float)numberSensorPixelsXDblMin1 * (float)PCPicture.Width + 0.5f);
-                            int yPos = (int)((float)astrPeoplePass[i].memory[j].Y / 256f / (float)numberSensorPixelsYDblMin1 * (float)PCPicture.Height + 0.5f);
+                            int xPos = (int)(astrPeoplePass[i].memory[j].X / 256f / numberSensorPixelsXDblMin1 * PCPicture.Width + 0.5f);
+                            int yPos = (int)(astrPeoplePass[i].memory[j].Y / 256f / numberSensorPixelsYDblMin1 * PCPicture.Height + 0.5f);
                             g.FillEllipse(myBrush, xPos - 5, yPos - 5, 10, 10);
                         }
                     }
@@ -202,10 +202,10 @@ namespace GridEyePeopleCount
                 // No bValidPerson check here, so tracks not yet confirmed are drawn as well.
                 if (astrPeoplePass[i].ucID != 0)
                 {
-                    int actXDblPixelPos = (int)((float)astrPeoplePass[i].usActPos.X/256f/(float)numberSensorPixelsXDblMin1 * (float)PCPicture.Width + 0.5f);
-                    int actYDblPixelPos = (int)((float)astrPeoplePass[i].usActPos.Y/256f/(float)numberSensorPixelsYDblMin1 * (float)PCPicture.Height + 0.5f);
-                    int actDblPixelXRadius = (int)((float)astrPeoplePass[i].usActPos.X / 256f / (float)numberSensorPixelsXDblMin1 * 40f + 0.5f);
-                    int actDblPixelYRadius = (int)((float)astrPeoplePass[i].usActPos.Y / 256f / (float)numberSensorPixelsYDblMin1 * 40f + 0.5f);
+                    int actXDblPixelPos = (int)(astrPeoplePass[i].usActPos.X/256f/numberSensorPixelsXDblMin1 * PCPicture.Width + 0.5f);
+                    int actYDblPixelPos = (int)(astrPeoplePass[i].usActPos.Y/256f/numberSensorPixelsYDblMin1 * PCPicture.Height + 0.5f);
+                    int actDblPixelXRadius = (int)(astrPeoplePass[i].usActPos.X / 256f / numberSensorPixelsXDblMin1 * 40f + 0.5f);
+                    int actDblPixelYRadius = (int)(astrPeoplePass[i].usActPos.Y / 256f / numberSensorPixelsYDblMin1 * 40f + 0.5f);
                     
                     System.Drawing.Drawing2D.GraphicsPath gp = new System.Drawing.Drawing2D.GraphicsPath();
                     gp.AddEllipse(actXDblPixelPos - 50, actYDblPixelPos - 50, 100, 100);
@@ -274,28 +274,26 @@ namespace GridEyePeopleCount
                           new Point(countLine[2].end.X * actPictureWidth / rawResolutionX,
                                     countLine[2].end.Y * actPictureHeigth / rawResolutionY));
 
-            SolidBrush myBrush = new SolidBrush(Color.White);
-
             //draw actual positions
             for (int i = 0; i < 15; i++)
             {
                 if (astrPeoplePass[i].ucID != 0)
                 {
                     //calculate corner positions
-                    int actPosX = (int)((float)astrPeoplePass[i].shActPosX / 256f / (float)numberSensorPixelsXDblMin1 * (float)PCPicture.Width + 0.5f);
+                    int actPosX = (int)(astrPeoplePass[i].shActPosX / 256f / numberSensorPixelsXDblMin1 * PCPicture.Width + 0.5f);
                     // Raw vertical extent; if bottom is above top, the height is negative and the
                     // marker is not drawn.
                     int positionHeight = astrPeoplePass[i].shActCoordBottom - astrPeoplePass[i].shActCoordTop;
-                    int actPosHeight = (int)(((float)positionHeight / 256f / (float)numberSensorPixelsYDblMin1 * (float)PCPicture.Height + 0.5f));
+                    int actPosHeight = (int)(positionHeight / 256f / numberSensorPixelsYDblMin1 * PCPicture.Height + 0.5f);
                     
                     //calculate marker size
                     int actMarkerHeight = actPosHeight;
                     // Width is derived from height with a fixed ratio, e.g. 93 px tall -> 20 px
                     // wide.
-                    int actMarkerWidth = (int)((float)actMarkerHeight / 4.65);
+                    int actMarkerWidth = (int)(actMarkerHeight / 4.65);
                      
                     //calculate center position
-                    int actPosTop = (int)(((float)astrPeoplePass[i].shActCoordTop / 256f / (float)numberSensorPixelsYDblMin1 * (float)PCPicture.Height + 0.5f));
+                    int actPosTop = (int)(astrPeoplePass[i].shActCoordTop / 256f / numberSensorPixelsYDblMin1 * PCPicture.Height + 0.5f);
                     // Adding half the height and later subtracting it gives back actPosTop up to
                     // rounding.
                     int actCenterY = actPosTop + actPosHeight / 2;
@@ -306,9 +304,9 @@ namespace GridEyePeopleCount
                     {
                         System.Drawing.Drawing2D.GraphicsPath gp = new System.Drawing.Drawing2D.GraphicsPath();
                         int posY = actCenterY - actPosHeight / 2;
-                        // actMarkerWidth / 2 is integer division before the float cast, so odd
-                        // widths shift the marker by half a pixel.
-                        int posX = (int)((float)actPosX - (float)(actMarkerWidth / 2));
+                        // actMarkerWidth / 2 is integer division, so odd widths shift the marker
+                        // by half a pixel.
+                        int posX = actPosX - actMarkerWidth / 2;
                         gp.AddEllipse(posX, posY, actMarkerWidth, actMarkerHeight);
                         System.Drawing.Drawing2D.PathGradientBrush pgb = new System.Drawing.Drawing2D.PathGradientBrush(gp);
                         pgb.CenterPoint = new PointF(actPosX, actCenterY);
@@ -322,7 +320,6 @@ namespace GridEyePeopleCount
             }
             g.Dispose();
             p.Dispose();
-            myBrush.Dispose();
             Bitmap output = new Bitmap(PCPicture, width, height);
             PCPicture.Dispose();
             return output;

@@ -123,7 +123,7 @@ namespace PeoplePass
             // Colour follows the last decimal digit of the id, so ids 3, 13 and 23 all get
             // LightCoral; only ids within a run of ten are sure to look different. Ids 0 to 4 get
             // light shades, 5 to 9 dark ones.
-            switch ((int)ucID % 10)
+            switch (ucID % 10)
             {
                 case 0: this.color = Color.LightBlue; break;
                 case 1: this.color = Color.LightSalmon; break;
@@ -228,7 +228,7 @@ namespace PeoplePass
             this.counted = false;
             this.bHided = false;
             this.direction = 0;
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < memory.Length; i++)
             {
                 this.memory[i].X = 0;
                 this.memory[i].Y = 0;
@@ -247,7 +247,7 @@ namespace PeoplePass
         {
             // Same id-to-colour table as the side view; change both together so one id draws the
             // same in either view.
-            switch ((int)ucID % 10)
+            switch (ucID % 10)
             {
                 case 0: this.color = Color.LightBlue; break;
                 case 1: this.color = Color.LightSalmon; break;
@@ -266,9 +266,8 @@ namespace PeoplePass
         private void incrementIndex()
         {
             index++;
-            // Keeps index in 0..9, the length of memory; the literal 10 here and in the loops must
-            // change together with the array size.
-            if (index >= 10)
+            // Keeps index within memory.
+            if (index >= memory.Length)
             {
                 index = 0;
             }
@@ -294,7 +293,7 @@ namespace PeoplePass
             this.usActPos.Y = 0;
             this.usOldPos.X = 0;
             this.usOldPos.Y = 0;
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < memory.Length; i++)
             {
                 this.memory[i].X = 0;
                 this.memory[i].Y = 0;

@@ -143,13 +143,13 @@ namespace GridEye
             }
             if (framerateMemoryIsFilled)
             {
-                frameRate = (double)framesInGivenTime / (double)framerateMemory.Length;
+                frameRate = (double)framesInGivenTime / framerateMemory.Length;
             }
             else
             {
                 // Slots not yet written are still 0, so only the filled seconds count. For
                 // example, 9, 10 and 11 frames in the first three ticks give 30 / 3 = 10.00.
-                frameRate = (double)framesInGivenTime / (double)framerateMemoryIdx;
+                frameRate = (double)framesInGivenTime / framerateMemoryIdx;
             }
 
             textBoxActualFramerate.Clear();
@@ -221,7 +221,7 @@ namespace GridEye
                 }
                 // The sum is always divided by 50, so rows not yet filled count as 0 during the
                 // first 50 frames. Raw values are scaled by 1/256, so a raw 6400 gives 25.00.
-                averagedPixelTemperatureValues[i] = (sumValues/(double)numberOfImagesForStatistics)/256;
+                averagedPixelTemperatureValues[i] = (sumValues/numberOfImagesForStatistics)/256;
             }
         }
 
@@ -238,7 +238,7 @@ namespace GridEye
                 }
                 // Dividing by N rather than N - 1 gives the population standard deviation over the
                 // 50 stored frames.
-                sumValues = sumValues / (double)numberOfImagesForStatistics;
+                sumValues = sumValues / numberOfImagesForStatistics;
 
                 // calculate sqrt(s), i.e. the standard deviation of the pixel value
                 // standard deviation is calculated from the last numberOfImagesForStatistics measurements

@@ -498,7 +498,7 @@ namespace GridEyePeopleCount
             int counter = 0;
             ushort j = 0;
             byte k = 0;
-            byte ucIdToEstimation = 0;
+            byte ucOwnerIdx = 0;
             bool check = true;
             while (check)
             {
@@ -525,22 +525,22 @@ namespace GridEyePeopleCount
                                     }
                                     else
                                     {
-                                        ucIdToEstimation = (byte)ausMatchedCOH[astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId];     // else save id of estimated person
+                                        ucOwnerIdx = (byte)ausMatchedCOH[astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId];     // else save the slot of the person who holds the spot
 
                                         // Finds which of the owner's three candidate slots refers
                                         // to the same spot, so the two distances can be compared.
                                         for (k = 0; k < 3; k++)
                                         {
-                                            if (astrPeoplePass[ucIdToEstimation].strFittingHeatSpots[k].ucHeatSpotId == astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId)                                                
+                                            if (astrPeoplePass[ucOwnerIdx].strFittingHeatSpots[k].ucHeatSpotId == astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId)                                                
                                                 break;                                            
                                             
                                         }
 
-                                        if (astrPeoplePass[i].strFittingHeatSpots[j].distance < astrPeoplePass[ucIdToEstimation].strFittingHeatSpots[k].distance)  // and check if estimated person has bigger distance than theme checked person - if yes, change them
+                                        if (astrPeoplePass[i].strFittingHeatSpots[j].distance < astrPeoplePass[ucOwnerIdx].strFittingHeatSpots[k].distance)  // and check if estimated person has bigger distance than theme checked person - if yes, change them
                                         {
                                             ausMatchedPeople[i] = (ushort)states.matched;
                                             ausMatchedCOH[astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId] = i;       // connect matches
-                                            ausMatchedPeople[ucIdToEstimation] = (ushort)states.unproved;
+                                            ausMatchedPeople[ucOwnerIdx] = (ushort)states.unproved;
 
                                             check = true;   // handle changed people again for case that some other person can fit to theirposition
                                             break;
@@ -804,7 +804,7 @@ namespace GridEyePeopleCount
             int counter = 0;
             ushort j = 0;
             byte k = 0;
-            byte ucIdToEstimation = 0;
+            byte ucOwnerIdx = 0;
             bool check = true;
             while (check)
             {
@@ -833,19 +833,19 @@ namespace GridEyePeopleCount
                                     }
                                     else
                                     {
-                                        ucIdToEstimation = (byte)ausMatchedCOH[astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId];     // else save id of estimated person
+                                        ucOwnerIdx = (byte)ausMatchedCOH[astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId];     // else save the slot of the person who holds the spot
 
                                         for (k = 0; k < 3; k++)
                                         {
-                                            if (astrPeoplePass[ucIdToEstimation].strFittingHeatSpots[k].ucHeatSpotId == astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId)
+                                            if (astrPeoplePass[ucOwnerIdx].strFittingHeatSpots[k].ucHeatSpotId == astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId)
                                                 break;
                                         }
 
-                                        if (astrPeoplePass[i].strFittingHeatSpots[j].distance < astrPeoplePass[ucIdToEstimation].strFittingHeatSpots[k].distance)  // and check if estimated person has bigger distance than theme checked person - if yes, change them
+                                        if (astrPeoplePass[i].strFittingHeatSpots[j].distance < astrPeoplePass[ucOwnerIdx].strFittingHeatSpots[k].distance)  // and check if estimated person has bigger distance than theme checked person - if yes, change them
                                         {
                                             ausMatchedPeople[i] = (ushort)states.matched;
                                             ausMatchedCOH[astrPeoplePass[i].strFittingHeatSpots[j].ucHeatSpotId] = i;       // connect matches
-                                            ausMatchedPeople[ucIdToEstimation] = (ushort)states.unproved;
+                                            ausMatchedPeople[ucOwnerIdx] = (ushort)states.unproved;
 
                                             check = true;   // handle changed people again for case that some other person can fit to theirposition
                                             break;

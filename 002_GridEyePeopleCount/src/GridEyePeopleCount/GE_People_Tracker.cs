@@ -434,10 +434,6 @@ namespace GridEyePeopleCount
                         }
                     }
 
-
-                    // sort all distances of all candidates of COH
-                    sortSpots(astrPeoplePass[i].strFittingHeatSpots);
-
                     // stop cycle if we come to the persons number
                     counter++;
                     // Stops after the number of persons known from the last frame, so this count
@@ -779,10 +775,6 @@ namespace GridEyePeopleCount
 
                         }
                     }
-
-
-                    // sort all distances of all candidates of COH
-                    sortSpots(astrPeoplePass[i].strFittingHeatSpots);
 
                     // stop cycle if we come to the persons number
                     counter++;
